@@ -83,19 +83,18 @@ public class Falling : MonoBehaviour
     }
     
     /// <summary>
-    /// Spawning starts after an 8 second delay and stops after 400 arrows; maxTotalArrows is not
-    /// read here.
+    /// Spawning starts after an 8 second delay and stops after maxTotalArrows arrows.
     /// </summary>
     IEnumerator SpawnArrows()
     {
         yield return new WaitForSeconds(8f);
-        while (totalArrowsSpawned < 400)
+        while (totalArrowsSpawned < maxTotalArrows)
         {
             Spawn();
             totalArrowsSpawned++;
 
             // The interval shrinks by difficultyIncreaseRate per arrow and never drops below
-            // minimumWaitTime; with 1.5 and 0.00001, 400 arrows bring it only to 1.496.
+            // minimumWaitTime; with 1.5 and 0.00001, 120 arrows bring it only to 1.4988.
             waitTime = Mathf.Max(minimumWaitTime, waitTime - difficultyIncreaseRate);
             yield return new WaitForSeconds(waitTime);
         }
