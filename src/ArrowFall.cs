@@ -10,34 +10,34 @@ public class ArrowFall : MonoBehaviour
     public KeyCode assignedKey;
 
     private bool isInJudgementZone = false;
-    public float angleY;
+    public float angleZ;
     public bool hitme;
     public float mySpeed = 5f;
 
     void Start()
     {
-        angleY = transform.eulerAngles.z;
+        angleZ = transform.eulerAngles.z;
         hitme = false;
     }
     void Update()
     {
         // Exact float comparisons; a rotation other than 0, 90, 180 or 270 leaves the arrow
         // standing still.
-        if (angleY == 90f)
+        if (angleZ == 90f)
         {
             // Translate works in local space, so each lane's direction combines this axis with the
             // spawn rotation.
             transform.Translate(mySpeed * Time.deltaTime, 0, 0);
         }
-        else if(angleY == 0f)
+        else if(angleZ == 0f)
         {
             transform.Translate(0, mySpeed * Time.deltaTime, 0);
         }
-        else if (angleY == 180f)
+        else if (angleZ == 180f)
         {
             transform.Translate(0, -mySpeed * Time.deltaTime, 0);
         }
-        else if (angleY == 270f)
+        else if (angleZ == 270f)
         {
             transform.Translate(-mySpeed * Time.deltaTime, 0, 0);
         }
